@@ -58,17 +58,19 @@ namespace DevExpress.Web.ASPxGridView
 
     public class GridViewColumnCollection : Collection<GridViewColumn>
     {
-        /// <summary>The column whose Name, FieldName or Caption is the given one.</summary>
+        /// <summary>The column of that Name, else the first of that FieldName or Caption.</summary>
         public GridViewColumn this[string name]
         {
             get
             {
+                GridViewColumn found = null;
                 foreach (GridViewColumn column in this)
                 {
                     var data = column as GridViewDataTextColumn;
-                    if (column.Name == name || column.Caption == name || (data != null && data.FieldName == name)) return column;
+                    if (column.Name == name) return column;
+                    if (found == null && (column.Caption == name || (data != null && data.FieldName == name))) found = column;
                 }
-                return null;
+                return found;
             }
         }
     }
