@@ -28,7 +28,7 @@ class Form(HTMLParser):
         a = dict(attrs)
         if tag == 'input' and a.get('name') and a.get('type', 'text') in ('hidden', 'text'):
             self.fields[a['name']] = a.get('value') or ''
-        elif tag == 'select':
+        elif tag == 'select' and 'size' not in a:
             self.select = a.get('name')
         elif tag == 'option' and self.select and ('selected' in a or self.select not in self.fields):
             self.fields[self.select] = a.get('value', '')
