@@ -26,6 +26,15 @@ namespace DevExpress.Web.ASPxEditors
     public class ASPxMemo : ASPxTextBox
     {
         public ASPxMemo() { TextMode = TextBoxMode.MultiLine; }
+
+        // Without indentation, which would otherwise become part of the text.
+        protected override void Render(HtmlTextWriter writer)
+        {
+            int indent = writer.Indent;
+            writer.Indent = 0;
+            base.Render(writer);
+            writer.Indent = indent;
+        }
     }
 
     public class ASPxLabel : Label

@@ -7,11 +7,14 @@ var dx = {
     fire: function (name, eventName) {
         return window[name].raise(eventName, {});
     },
+    // Runs after WebForm's own bookkeeping of the callback, so that a handler may start another.
     done: function (result, name) {
-        var answer = JSON.parse(result), control = window[name];
-        control.el().outerHTML = answer.html;
-        for (var key in answer.props) control[key] = answer.props[key];
-        control.raise('EndCallback', {});
+        setTimeout(function () {
+            var answer = JSON.parse(result), control = window[name];
+            control.el().outerHTML = answer.html;
+            for (var key in answer.props) control[key] = answer.props[key];
+            control.raise('EndCallback', {});
+        }, 0);
     },
     fail: function (message, name) {
         alert(message);
