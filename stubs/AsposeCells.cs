@@ -18,7 +18,7 @@ namespace Aspose.Cells
             document.Load(path);
             var names = new XmlNamespaceManager(document.NameTable);
             names.AddNamespace("ss", "urn:schemas-microsoft-com:office:spreadsheet");
-            var sheet = new Worksheet(sheetName);
+            var sheet = new Worksheet();
             int r = row;
             foreach (XmlElement xmlRow in document.SelectNodes("//ss:Worksheet[1]/ss:Table/ss:Row", names))
             {
@@ -39,8 +39,7 @@ namespace Aspose.Cells
 
     public class Worksheet
     {
-        public Worksheet(string name) { Name = name; Cells = new Cells(); }
-        public string Name { get; private set; }
+        public Worksheet() { Cells = new Cells(); }
         public Cells Cells { get; private set; }
     }
 

@@ -20,7 +20,6 @@ namespace DevExpress.Web
         public string EndCallback { get; set; }
         public string SelectedIndexChanged { get; set; }
         public string CommandButtonClick { get; set; }
-        public string KeyUp { get; set; }
 
         internal string ToScript()
         {

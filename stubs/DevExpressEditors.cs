@@ -18,7 +18,6 @@ namespace DevExpress.Web.ASPxEditors
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
-            if (!string.IsNullOrEmpty(clientSideEvents.KeyUp)) Attributes["onkeyup"] = ClientScript.Attribute(ClientInstanceName, this, "KeyUp");
             ClientScript.Register(this, ClientInstanceName, clientSideEvents, false);
         }
     }
@@ -66,9 +65,7 @@ namespace DevExpress.Web.ASPxEditors
 
     public class ASPxComboBox : DropDownList
     {
-        readonly ClientSideEvents clientSideEvents = new ClientSideEvents();
         public string ClientInstanceName { get; set; }
-        public ClientSideEvents ClientSideEvents { get { return clientSideEvents; } }
 
         /// <summary>The chosen item's text; setting a text that no item has chooses none.</summary>
         public override string Text
@@ -85,8 +82,7 @@ namespace DevExpress.Web.ASPxEditors
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
-            Attributes["onchange"] = ClientScript.Attribute(ClientInstanceName, this, "SelectedIndexChanged");
-            ClientScript.Register(this, ClientInstanceName, clientSideEvents, false);
+            ClientScript.Register(this, ClientInstanceName, new ClientSideEvents(), false);
         }
     }
 

@@ -15,12 +15,7 @@ namespace Stubs
         public static readonly SqlServerProviderFactory Instance = new SqlServerProviderFactory();
 
         public override DbConnection CreateConnection() { return new SqlServerConnection(); }
-        public override DbCommand CreateCommand() { return new SqlServerCommand(); }
-        public override DbParameter CreateParameter() { return new MySqlParameter(); }
-        public override DbDataAdapter CreateDataAdapter() { return new SqlServerDataAdapter(); }
     }
-
-    public sealed class SqlServerDataAdapter : DbDataAdapter { }
 
     public sealed class SqlServerConnection : DbConnection
     {

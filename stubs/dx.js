@@ -20,11 +20,11 @@ var dx = {
         alert(message);
     },
     filter: function (name) {
-        window[name].callback('dx:filter');
+        window[name].PerformCallback('dx:filter');
     },
     command: function (name, buttonID, key) {
         var e = window[name].raise('CommandButtonClick', { buttonID: buttonID, key: key, processOnServer: true });
-        if (e.processOnServer && buttonID == 'Delete') window[name].callback('dx:delete:' + key);
+        if (e.processOnServer && buttonID == 'Delete') window[name].PerformCallback('dx:delete:' + key);
     },
     Control: function (id, events, callback) {
         this.id = id;
@@ -39,20 +39,13 @@ dx.Control.prototype = {
         if (this.events[eventName]) this.events[eventName](this, e);
         return e;
     },
-    // Sends the form's current values, not those of page load.
-    callback: function (arg) {
-        if (typeof (theForm) != 'undefined' && theForm.WebForm_InitCallback) {
-            theForm.__theFormPostData = '';
-            theForm.__theFormPostCollection = [];
-            theForm.WebForm_InitCallback();
-        } else if (typeof (WebForm_InitCallback) != 'undefined') {
-            __theFormPostData = '';
-            __theFormPostCollection = [];
-            WebForm_InitCallback();
-        }
+    // Sends the form's current values, not those that WebForm_InitCallback took at page load.
+    PerformCallback: function (arg) {
+        __theFormPostData = '';
+        __theFormPostCollection = [];
+        WebForm_InitCallback();
         this.send(arg);
     },
-    PerformCallback: function (arg) { this.callback(arg); },
     GetText: function () {
         var el = this.el();
         if (el.tagName == 'SELECT') return el.selectedIndex < 0 ? '' : el.options[el.selectedIndex].text;
@@ -63,15 +56,7 @@ dx.Control.prototype = {
         if (el.value !== undefined && el.tagName != 'SELECT') el.value = text; else el.innerHTML = text;
     },
     GetValue: function () { return this.el().value; },
-    SetValue: function (value) { this.el().value = value; },
-    GetSelectedItem: function () {
-        var el = this.el();
-        return el.selectedIndex < 0 ? null : { text: el.options[el.selectedIndex].text, value: el.value, index: el.selectedIndex };
-    },
     SetSelectedIndex: function (index) { this.el().selectedIndex = index; },
-    SetEnabled: function (enabled) { this.el().disabled = !enabled; },
-    Focus: function () { this.el().focus(); },
     Show: function () { this.el().style.display = 'block'; },
-    Hide: function () { this.el().style.display = 'none'; },
-    SetVisible: function (visible) { if (visible) this.Show(); else this.Hide(); }
+    Hide: function () { this.el().style.display = 'none'; }
 };
