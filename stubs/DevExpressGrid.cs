@@ -184,7 +184,7 @@ namespace DevExpress.Web.ASPxGridView
             var header = new TableHeaderRow();
             foreach (GridViewColumn column in columns)
             {
-                if (column.Visible) header.Cells.Add(new TableHeaderCell { Text = HttpUtility.HtmlEncode(column.Caption ?? column.Name ?? ((column as GridViewDataTextColumn) ?? new GridViewDataTextColumn()).FieldName) });
+                if (column.Visible) header.Cells.Add(new TableHeaderCell { Text = HttpUtility.HtmlEncode(column.Caption ?? column.Name) });
             }
             table.Rows.Add(header);
             if (settings.ShowFilterRow)
