@@ -112,7 +112,7 @@
             if (lastGridCall == 'Delete' && s.cpDelete) alert(s.cpDelete == 'Success' ? 'Deleted Successfully' : 'Delete failed');
             lastGridCall = '';
         }
-        function callbackend() { Show(); }
+        function callbackend() { $('cmbImport').selectedIndex = 0; Show(); }
         function ResetSelect(list) { setTimeout(function () { list.selectedIndex = 0; }, 100); }
     </script>
 </head>
@@ -156,7 +156,7 @@
                 <asp:ListItem Value="">Export</asp:ListItem><asp:ListItem Value="Excel">Excel template</asp:ListItem>
             </asp:DropDownList>
             <asp:FileUpload ID="FileUpload" runat="server" />
-            <asp:DropDownList ID="cmbImport" runat="server" AutoPostBack="true" onchange="ResetSelect(this)" OnSelectedIndexChanged="cmbImport_SelectedIndexChanged1">
+            <asp:DropDownList ID="cmbImport" runat="server" EnableViewState="false" AutoPostBack="true" onchange="ResetSelect(this)" OnSelectedIndexChanged="cmbImport_SelectedIndexChanged1">
                 <asp:ListItem Value="">Import</asp:ListItem><asp:ListItem Value="Import">Import file</asp:ListItem>
             </asp:DropDownList>
             <dxcp:ASPxCallbackPanel ID="CbpContainer" runat="server" ClientInstanceName="cCbpContainer" OnCallback="CbpContainer_Callback"
