@@ -55,10 +55,11 @@ namespace Aspose.Cells
             get
             {
                 Cell cell;
-                if (!cells.TryGetValue(((long)row << 16) + column, out cell))
+                long key = ((long)row << 16) + column;
+                if (!cells.TryGetValue(key, out cell))
                 {
                     cell = new Cell(this, row);
-                    cells[((long)row << 16) + column] = cell;
+                    cells[key] = cell;
                 }
                 return cell;
             }

@@ -43,7 +43,7 @@ namespace DevExpress.Web
             Page page = control.Page;
             if (page == null || page.IsCallback) return;
             page.ClientScript.RegisterClientScriptResource(typeof(ClientScript), "dx.js");
-            string name = string.IsNullOrEmpty(clientInstanceName) ? control.ID : clientInstanceName;
+            string name = Name(control, clientInstanceName);
             string callback = callbacks
                 ? "function(arg){" + page.ClientScript.GetCallbackEventReference(control, "arg", "dx.done", "'" + name + "'", "dx.fail", true) + ";}"
                 : "null";
@@ -51,9 +51,15 @@ namespace DevExpress.Web
                 "dx.reg('" + name + "','" + control.ClientID + "'," + events.ToScript() + "," + callback + ");", true);
         }
 
+        /// <summary>The control's client name: its ClientInstanceName, else its ID.</summary>
+        internal static string Name(Control control, string clientInstanceName)
+        {
+            return string.IsNullOrEmpty(clientInstanceName) ? control.ID : clientInstanceName;
+        }
+
         internal static string Attribute(string clientInstanceName, Control control, string eventName)
         {
-            return "dx.fire('" + (string.IsNullOrEmpty(clientInstanceName) ? control.ID : clientInstanceName) + "','" + eventName + "')";
+            return "dx.fire('" + Name(control, clientInstanceName) + "','" + eventName + "')";
         }
 
         /// <summary>A callback's answer: the control's new HTML and its cp... properties.</summary>

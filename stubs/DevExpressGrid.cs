@@ -179,7 +179,7 @@ namespace DevExpress.Web.ASPxGridView
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            string name = string.IsNullOrEmpty(ClientInstanceName) ? ID : ClientInstanceName;
+            string name = ClientScript.Name(this, ClientInstanceName);
             var table = new Table { CssClass = "dxgv", GridLines = GridLines.Both };
             var header = new TableHeaderRow();
             foreach (GridViewColumn column in columns)
