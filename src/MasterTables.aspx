@@ -70,11 +70,11 @@
         }
         function Container_EndCallback(s) {
             if (lastCall == 'Fill' && s.cpResult) { alert(s.cpResult); Reset(); Show(); }
-            else if (lastCall == 'Fill' && s.cpBindGrid) {
-                lastExistsCall = 'ExistsInfo';
-                cGvExistsInfo.PerformCallback('ExistsInfo~' + s.cpBindGrid + '~' + pendingValues.split('~')[0] + '~' + pendingValues.split('~').pop());
-                cPopupExists.Show();
-            }
+            else if (lastCall == 'Fill' && s.cpBindGrid) { ExistsInfo(s.cpBindGrid); cPopupExists.Show(); }
+        }
+        function ExistsInfo(bindGrid) {
+            lastExistsCall = 'ExistsInfo';
+            cGvExistsInfo.PerformCallback('ExistsInfo~' + bindGrid + '~' + pendingValues.split('~')[0] + '~' + pendingValues.split('~').pop());
         }
         function Exists_Continue() { lastExistsCall = 'Continue'; cGvExistsInfo.PerformCallback('Continue~' + pendingValues); }
         function Exists_CommandButtonClick(s, e) {
@@ -87,10 +87,8 @@
             if (lastExistsCall == 'Delete' && s.cpAfterDelete) {
                 var parts = s.cpAfterDelete.split('~');
                 alert(parts[1]);
-                if (parts[0] == 'DeleteWithBind') {
-                    lastExistsCall = 'ExistsInfo';
-                    s.PerformCallback('ExistsInfo~' + parts.slice(2).join('~') + '~' + pendingValues.split('~')[0] + '~' + pendingValues.split('~').pop());
-                } else cPopupExists.Hide();
+                if (parts[0] == 'DeleteWithBind') ExistsInfo(parts.slice(2).join('~'));
+                else cPopupExists.Hide();
                 Show();
             }
         }

@@ -9,6 +9,7 @@
         function $(id) { return document.getElementById(id); }
         function SignOff() { location.href = '/SignIn.axd?ReturnUrl=' + encodeURIComponent(location.pathname); }
         function Page_Load() { cLblMessage.SetText(''); }
+        function Attr(text) { return text.replace(/&/g, '&amp;').replace(/"/g, '&quot;'); }
         function Reset() { $('hdn_ExecutedParamValue').value = ''; }
         function ResetAll() {
             Reset();
@@ -33,7 +34,7 @@
             return names;
         }
         function Execute() { Call('QueryExecute~' + $('ddlExport').value); }
-        function Export(type) { $('btn' + (type == 'Excel' ? 'Excel' : type) + 'Export').click(); }
+        function Export(type) { $('btn' + type + 'Export').click(); }
         function CbpCustomQuery_EndCallback(s) {
             var result = s.cpSaveAsResult || s.cpUpdateAsResult || s.cpRemoveAsResult;
             if (s.cpQueryExist) cLblMessage.SetText(s.cpQueryExist);
@@ -57,7 +58,7 @@
             }
         }
         function ShowExec(state, type, saved) {
-            $('hdn_ExecutedParamValue').value = '';
+            Reset();
             if (state == 'FF') { $('hdn_ExecutedParamValue').value = 'WithoutDeclare'; Export(type); return; }
             if (state == 'SF') { alert('The declare part must be a list of @name type, separated by commas.'); return; }
             var values = {}, pairs = saved.split('^'), html = '', names = Parameters();
@@ -67,7 +68,7 @@
             }
             for (var i = 0; i < names.length; i++) {
                 var value = values[names[i]] == 'NullValue' ? '' : values[names[i]] || '';
-                html += '<div>' + names[i] + ' <input type="text" id="param' + i + '" value="' + value.replace(/&/g, '&amp;').replace(/"/g, '&quot;') + '" />'
+                html += '<div>' + names[i] + ' <input type="text" id="param' + i + '" value="' + Attr(value) + '" />'
                     + ' <input type="button" value="Find" onclick="Find(' + i + ')" /></div>';
             }
             $('divParams').innerHTML = html;
@@ -97,7 +98,7 @@
                 var lines = request.responseText.split('\n'), html = '';
                 for (var i = 0; i < lines.length; i++) {
                     var pair = lines[i].split('\t');
-                    if (pair.length == 2) html += '<div onclick="FindChoose(this)" data-value="' + pair[1].replace(/&/g, '&amp;').replace(/"/g, '&quot;') + '">' + pair[0].replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</div>';
+                    if (pair.length == 2) html += '<div onclick="FindChoose(this)" data-value="' + Attr(pair[1]) + '">' + pair[0].replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</div>';
                 }
                 $('divFound').innerHTML = html;
             };
