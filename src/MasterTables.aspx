@@ -22,6 +22,7 @@
         function PageLoad() {
             if ($('hdnCommonGridBind').value.indexOf('~') < 0) $('hdnCommonGridBind').value = 'CDSL~Geographical';
             ShowTab(tab(), obj());
+            $('cmbImport').selectedIndex = 0;
         }
         function ShowTab(tabName, objectName) {
             var list = $('ddlObject');
@@ -110,7 +111,7 @@
             if (lastGridCall == 'Delete' && s.cpDelete) alert(s.cpDelete == 'Success' ? 'Deleted Successfully' : 'Delete failed');
             lastGridCall = '';
         }
-        function callbackend() { $('cmbImport').selectedIndex = 0; Show(); }
+        function callbackend() { Show(); }
         function ResetSelect(list) { setTimeout(function () { list.selectedIndex = 0; }, 100); }
     </script>
 </head>

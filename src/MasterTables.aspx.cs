@@ -235,7 +235,8 @@ public partial class MasterTables : System.Web.UI.Page
 
     protected void cmbImport_SelectedIndexChanged1(object sender, EventArgs e)
     {
-        if (FileUpload.FileContent.Length != 0)
+        string UploadExtension = System.IO.Path.GetExtension(FileUpload.FileName).ToLower();
+        if (FileUpload.FileContent.Length != 0 && Session["userid"] != null && (UploadExtension == ".xls" || UploadExtension == ".xml"))
         {
             string CompleteFile = "";
             string filename = "";
@@ -251,19 +252,24 @@ public partial class MasterTables : System.Web.UI.Page
             FileName = System.IO.Path.GetFileName(CompleteFile);
             string fpath = Server.MapPath(ConfigurationManager.AppSettings["SaveCSV"].ToString() + FileName);
             FileUpload.PostedFile.SaveAs(fpath);
-            System.IO.FileInfo ObjFile = new System.IO.FileInfo(fpath);
-            filename = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
-            System.IO.FileInfo fi = new System.IO.FileInfo(fpath);
-            System.IO.File.Copy(fpath, filename, true);
-            import(filename);
-
-            if (System.IO.File.Exists(fpath))
+            try
             {
-                System.IO.File.Delete(fpath);
+                System.IO.FileInfo ObjFile = new System.IO.FileInfo(fpath);
+                filename = System.IO.Path.Combine(ConfigurationManager.AppSettings["SaveCSVsql"], FileName);
+                System.IO.FileInfo fi = new System.IO.FileInfo(fpath);
+                System.IO.File.Copy(fpath, filename, true);
+                import(filename);
             }
-            if (System.IO.File.Exists(filename))
+            finally
             {
-                System.IO.File.Delete(filename);
+                if (System.IO.File.Exists(fpath))
+                {
+                    System.IO.File.Delete(fpath);
+                }
+                if (System.IO.File.Exists(filename))
+                {
+                    System.IO.File.Delete(filename);
+                }
             }
 
 
@@ -327,7 +333,7 @@ public partial class MasterTables : System.Web.UI.Page
         {
             TableName = e.Parameters.Split('~')[1];
             string Deleteid = e.Parameters.Split('~')[2];
-            if (!IsNumericKey(Deleteid))
+            if (!IsNumericKey(Deleteid) || !HasDeleteAccess())
             {
                 return;
             }
@@ -381,7 +387,7 @@ public partial class MasterTables : System.Web.UI.Page
                 InternalHyperLink link = btn.Controls[0] as InternalHyperLink;
                 if (link.Text == "Delete")
                 {
-                    if (Session["PageAccess"].ToString().Trim() == "DelAdd" || Session["PageAccess"].ToString().Trim() == "Delete" || Session["PageAccess"].ToString().Trim() == "All")
+                    if (HasDeleteAccess())
                     {
                         link.Enabled = true;
                     }
@@ -459,7 +465,7 @@ public partial class MasterTables : System.Web.UI.Page
             }
         }
 
-        if (Call == "DeleteCommon" && hdnCommonGridBind.Value.Contains("~") && IsNumericKey(TableName))
+        if (Call == "DeleteCommon" && hdnCommonGridBind.Value.Contains("~") && IsNumericKey(TableName) && HasDeleteAccess())
         {
             string Tabs = hdnCommonGridBind.Value.Split('~')[0];
             string Values = hdnCommonGridBind.Value.Split('~')[1];
@@ -1182,6 +1188,13 @@ public partial class MasterTables : System.Web.UI.Page
         return long.TryParse(value, out key);
     }
 
+    //Delete is for page access DelAdd, Delete or All
+    bool HasDeleteAccess()
+    {
+        string access = Convert.ToString(Session["PageAccess"]).Trim();
+        return access == "DelAdd" || access == "Delete" || access == "All";
+    }
+
     #endregion
 
     #region DataOperation
@@ -1202,7 +1215,7 @@ public partial class MasterTables : System.Web.UI.Page
 
             strMrhavc = FieldName.Substring(0, FieldName.LastIndexOf(','));
             strMrhavc = strMrhavc.Replace(",", "^");
-            strTmrhavc = FieldValue;
+            strTmrhavc = oGenericMethod.ConvertSpecialCharStringForDB(FieldValue);
             strTmrhavc = strTmrhavc.Replace("','", "'^'");
             oGenericMethod = new GenericMethod();
             dt = oGenericMethod.CallGeneric_StoreProcedure("UpdateTableWhere", "Update~" + TableName + "~" + strMrhavc + "~'" + strTmrhavc + "'~" + Where);
@@ -1253,6 +1266,7 @@ public partial class MasterTables : System.Web.UI.Page
             {
                 break;
             }
+            Column1 = Column2 = Column3 = Column4 = "";
 
 
             if (worksheet.Cells[z, 0].Value != null)

@@ -44,6 +44,8 @@ def test_add_a_row_with_no_similar_row():
     props = add(page(), 'Geographical', name)
     assert props['cpResult'] == 'New Geographical Add Successfully' and props['cpBindGrid'] is None
     assert db("select count(*) from Master_Geographical where Geographical_Description='%s'" % name) == [['1']]
+    signed_out = requests.get(BASE + '/MasterTables.aspx')
+    assert signed_out.status_code == 200 and '<script>SignOff();</script>' in signed_out.text
 
 
 def test_add_currency_stores_all_nine_fields():
@@ -63,6 +65,8 @@ def test_similar_rows_are_listed_then_added_anyway_or_deleted():
     assert p.callback('GvExistsInfo', 'Continue~Geographical~' + word)['props']['cpAfterContinue'] == 'AfterContinue~Add Successfully'
     assert db("select count(*) from Master_Geographical where Geographical_Description='%s'" % word) == [['1']]
     east = row_id('Master_Geographical', 'Geographical_ID', 'Geographical_Description', 'East ' + word)
+    page('View').callback('GvExistsInfo', 'DeleteExistInfo~Geographical~%s~%s' % (east, word))
+    assert db("select count(*) from Master_Geographical where Geographical_ID=%s" % east) == [['1']]
     deleted = p.callback('GvExistsInfo', 'DeleteExistInfo~Geographical~%s~%s' % (east, word))['props']
     assert deleted['cpAfterDelete'].startswith('DeleteWithBind~Delete Successfully~')
     assert db("select count(*) from Master_Geographical where Geographical_ID=%s" % east) == [['0']]
@@ -83,9 +87,9 @@ def test_edit_fills_the_form_and_update_saves():
     add(p, 'AnnualIncome', name, '100', '200')
     id = row_id('Master_AnnualIncome', 'AnnualIncome_ID', 'AnnualIncome_Description', name)
     assert p.callback('gvwCommon', 'Edit~' + id)['props']['cpEdit'] == '%s~~~~~%s~100~200' % (id, name)
-    result = p.callback('gvwCommon', 'UpdateCommon~AnnualIncome~%s2~150~250' % name, hdnEditID=id)
+    result = p.callback('gvwCommon', "UpdateCommon~AnnualIncome~%s's~150~250" % name, hdnEditID=id)
     assert result['props']['cpUpdate'] == 'Success'
-    assert db("select AnnualIncome_Description, AnnualIncome_From, AnnualIncome_To from Master_AnnualIncome where AnnualIncome_ID=" + id) == [[name + '2', '150', '250']]
+    assert db("select AnnualIncome_Description, AnnualIncome_From, AnnualIncome_To from Master_AnnualIncome where AnnualIncome_ID=" + id) == [[name + "'s", '150', '250']]
     assert p.callback('gvwCommon', 'UpdateCommon~AnnualIncome~x~1~2', hdnEditID='999999')['props']['cpUpdate'] == 'fail'
 
 
@@ -94,6 +98,8 @@ def test_delete_a_row():
     p = page(table='CDSL~Language')
     add(p, 'Language', name)
     id = row_id('Master_Language', 'Language_ID', 'Language_Name', name)
+    assert page('View', 'CDSL~Language').callback('gvwCommon', 'DeleteCommon~' + id)['props']['cpDelete'] is None
+    assert db("select count(*) from Master_Language where Language_ID=" + id) == [['1']]
     assert p.callback('gvwCommon', 'DeleteCommon~' + id)['props']['cpDelete'] == 'Success'
     assert db("select count(*) from Master_Language where Language_ID=" + id) == [['0']]
 
@@ -139,11 +145,14 @@ def test_import_adds_new_rows_with_their_codes_once():
     p = page(table='KRA~Country')
     add(p, 'KRAStaticData', 'V' + code, 'Country', 'C', code, '', '1')
     add(p, 'KRAStaticData', 'W' + code, 'Country', 'C', code + 'D', '', '3')
-    rows = [['note'], ['Description', 'CVLCode', 'NDMLCode', 'DOTEXCode'], ['Land ' + word, code, '', code + 'D'], ['Isle ' + word, '', '', '']]
+    rows = [['note'], ['Description', 'CVLCode', 'NDMLCode', 'DOTEXCode'], ['Land ' + word, code, '', code + 'D'], ['Isle ' + word]]
+    p.postback('cmbImport', files={'FileUpload': ('import%s.aspx' % word, spreadsheet(rows))}, cmbImport='Import')
+    assert 'callbackend();' not in p.html and db("select count(*) from tbl_master_country where cou_country like '%% %s'" % word) == [['0']]
     for p in (p, page(table='KRA~Country')):
         p.postback('cmbImport', files={'FileUpload': ('import%s.xls' % word, spreadsheet(rows))}, cmbImport='Import')
         assert 'callbackend();' in p.html
     assert db("select count(*) from tbl_master_country where cou_country like '%% %s'" % word) == [['2']]
+    assert db("select Country_CvlID, Country_DotExID from tbl_master_country where cou_country='Isle %s'" % word) == [['NULL', 'NULL']]
     html = p.callback('CbpContainer', 'ShowCommonMasterGvw~')['html']
     assert re.search(r'Land %s</td><td>.*?</td><td>%s</td><td></td><td>%sD</td>' % (word, code, code), html)
     assert not any(word in f for f in os.listdir('/tmp/enterprise-import'))
