@@ -127,6 +127,6 @@ DELIMITER ;
 
 CREATE USER 'enterprise'@'127.0.0.1' IDENTIFIED BY 'enterprise';
 GRANT ALL ON Enterprise.* TO 'enterprise'@'127.0.0.1';
--- The custom query runs under this user, exactly as CustomQuery.aspx.cs writes it; it may only read.
+-- The custom query runs under this user, as web.config's DBCustomQueryUser and DBCustomQueryPassword name it; it may only read.
 CREATE USER '<db-user>'@'127.0.0.1' IDENTIFIED BY '<db-password>';
 GRANT SELECT ON Enterprise.* TO '<db-user>'@'127.0.0.1';

@@ -62,8 +62,8 @@ public class Admin_DB_CustomQuery : System.Web.UI.Page, System.Web.SessionState.
     private static string[] strConPropList = strConSrc.Split(';');
     private static string strConDBSrc = strConPropList[0].ToString().Substring((strConPropList[0].ToString().IndexOf("=")) + 1);
     private static string strConInitCat = strConPropList[1].ToString().Substring((strConPropList[1].ToString().IndexOf("=")) + 1);
-    private static string strConUID = "<db-user>";
-    private static string strConPwd = "<db-password>";
+    private static string strConUID = System.Configuration.ConfigurationManager.AppSettings["DBCustomQueryUser"];
+    private static string strConPwd = System.Configuration.ConfigurationManager.AppSettings["DBCustomQueryPassword"];
     private static string strConPool = "true";
     private static string strConPoolSize = "200";
 
@@ -89,11 +89,16 @@ public class Admin_DB_CustomQuery : System.Web.UI.Page, System.Web.SessionState.
         if (System.Web.HttpContext.Current.Session["userid"] == null)
         {
             Page.ClientScript.RegisterStartupScript(GetType(), "SighOff", "<script>SignOff();</script>");
+            //A first load signs off; a postback or callback without a session still fails below, before any of its events run
+            if (!IsPostBack)
+            {
+                return;
+            }
         }
         Page.ClientScript.RegisterStartupScript(GetType(), "PageLoad", "<script>Page_Load();</script>");
         if (!IsPostBack)
         {
-            Page.ClientScript.RegisterStartupScript(GetType(), "PageLoad", "<script>Reset();</script>");
+            Page.ClientScript.RegisterStartupScript(GetType(), "Reset", "<script>Reset();</script>");
             QueryList_Bind();
             DataTable dtUserType = oGenericMethod.GetDataTable("Select user_type from tbl_master_user where user_id='" + Session["UserId"].ToString() + "'");
             if (Convert.ToString(dtUserType.Rows[0][0]) == "A")
@@ -123,11 +128,11 @@ public class Admin_DB_CustomQuery : System.Web.UI.Page, System.Web.SessionState.
         {
             grid.ClearSort();
             FillGridView();
-            if (e.Parameters == "s")
+            if (strSplitCommand[1] == "s")
             {
                 grid.Settings.ShowFilterRow = true;
             }
-            if (e.Parameters == "All")
+            if (strSplitCommand[1] == "All")
             {
                 grid.FilterExpression = string.Empty;
             }
@@ -220,7 +225,7 @@ public class Admin_DB_CustomQuery : System.Web.UI.Page, System.Web.SessionState.
             {
                 combinedQuery = MemoQuery.Text.Trim().ToString();
             }
-            if (combinedQuery != null || combinedQuery != string.Empty)
+            if (combinedQuery != null && combinedQuery != string.Empty)
             {
                 try
                 {
@@ -488,7 +493,7 @@ public class Admin_DB_CustomQuery : System.Web.UI.Page, System.Web.SessionState.
                 foreach (string s in strQueryParameter)
                 {
                     queryDeclareString = s.Trim();
-                    queryDeclareString = queryDeclareString.Substring(0, 1).Replace("\r\n", "");
+                    queryDeclareString = queryDeclareString.PadRight(1).Substring(0, 1).Replace("\r\n", "");
                     if (queryDeclareString.Substring(0, 1) != "@")
                     {
                         strWhereClause = "F";

@@ -29,6 +29,8 @@ def saved(p, declare=DECLARE, query=QUERY):
 def test_add_value_section_is_for_admins_only():
     assert 'id="divAddValue"' in page().html
     assert 'id="divAddValue"' not in page('user').html
+    signed_out = requests.get(BASE + '/Admin/DB/CustomQuery.aspx')
+    assert signed_out.status_code == 200 and '<script>SignOff();</script>' in signed_out.text
 
 
 def test_save_update_and_remove_a_query():
